@@ -105,8 +105,8 @@ public class Storepage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each flag is checked separately, and the else branch runs whenever IsFromModeSelectionPage
-    /// is false.
+    /// Opens the one page the store came from, by the first flag set; with none, the car choice
+    /// page.
     /// </summary>
     public void BackBtnClick()
     {
@@ -116,13 +116,13 @@ public class Storepage : MonoBehaviour {
             Missionselectionpage.Obj.Invoke("Missionselectionup", 0.5f);
         }
 
-        if (Menupage.IsFromDayNightmodepage)
+        else if (Menupage.IsFromDayNightmodepage)
         {
             StoreDown();
             Daynightmodeselection.Obj.Invoke("Daynightpopup", 0.5f);
         }
 
-        if (Menupage.IsFromModeSelectionPage)
+        else if (Menupage.IsFromModeSelectionPage)
         {
             StoreDown();
             Modeselectionpage.Obj.Invoke("Modeselectionup", 0.5f);
@@ -130,7 +130,7 @@ public class Storepage : MonoBehaviour {
         else
         {
             StoreDown();
-            Modeselectionpage.Obj.Invoke("Upgradeup", 0.5f);
+            Upgradepage.Obj.Invoke("Upgradeup", 0.5f);
         }
     }
 
