@@ -37,6 +37,12 @@ public static class Commands
 
     public static string Run(string line)
     {
+        try { return Do(line); }
+        catch (ArgumentException e) { return e.Message; }
+    }
+
+    static string Do(string line)
+    {
         int hash = line.IndexOf('#');
         if (hash >= 0) line = line.Substring(0, hash);
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -62,7 +68,7 @@ public static class Commands
 
     static System.Type Find(string name)
     {
-        return typeof(Gamecontrol).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType(name)
+        return typeof(Gamecontrol).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).FirstOrDefault(t => t.Name == name)
             ?? throw new ArgumentException("no class " + name);
     }
 
@@ -151,6 +157,7 @@ public static class Commands
         if (input != null) text.Append(" \"").Append(input.text).Append('"');
         var bar = go.GetComponent<Scrollbar>();
         if (bar != null) text.Append(" at ").Append(bar.value.ToString("0.00", CultureInfo.InvariantCulture));
+        if (go.transform.localScale != Vector3.one) text.Append(" scale ").Append(go.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
         if (labels.TryGetValue(go, out var what)) text.Append("  [").Append(what).Append(']');
         text.Append('\n');
         for (int i = 0; i < node.childCount; i++) Tree(node.GetChild(i), depth + 1, text);

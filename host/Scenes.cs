@@ -311,7 +311,7 @@ public static class Scenes
         ui.Scoretexts = Many(5, i => Effect("Score" + (i + 1), canvas, 1).AddComponent<Text>());
         ui.Experttextobj = Effect("Expert", canvas, 1.5f);
         ui.Experttext = Txt(ui.Experttextobj, "Experttext");
-        ui.Countdownset = Go("Countdown", canvas, false);
+        ui.Countdownset = Effect("Countdown", canvas, 5);
         ui.Countdownimg = Img(ui.Countdownset, "Count");
 
         var controls = ui.Ingamecontrols = Go("Ingamecontrols", canvas);
@@ -341,7 +341,7 @@ public static class Scenes
         ui.MissionMainEnemyObj = Go("Mainkills", canvas, y: -80);
         ui.MissionMainEnemeyTxt = Txt(ui.MissionMainEnemyObj, "Count");
         ui.TargetMainCar = Img(ui.MissionMainEnemyObj, "Maincar").gameObject;
-        ui.MissionTimerDummy = Go("Timerslot", canvas, y: -120);
+        ui.MissionTimerDummy = Go("Timerslot", canvas, false, y: -120);
 
         ui.Multiplayerset = Go("Multiplayer", canvas);
         ui.Playericon = Img(ui.Multiplayerset, "Playericon").gameObject;
