@@ -73,8 +73,8 @@ public class AIvehilcecontrol : MonoBehaviour {
 		InvokeRepeating ("CheckBoosters", 1, 5);
 		CreateInitialAIplayers ();
 		InvokeRepeating ("AddObstacle", 3, 10);
-		// These two-way values are set after the invokes start; randomgap and reducetimenow are
-		// not read by the shown spawn paths.
+		// These two-way values are set after the invokes start; randomgap is not read by the shown
+		// spawn paths, and reducetimenow is the step each Space press takes off AIgeneratetime.
 		if (Istwoway) {
 			randomgap = 50;
 			reducetimenow = 0.05f;
@@ -128,13 +128,13 @@ public class AIvehilcecontrol : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Restarts the spawn invoke so a changed AIgeneratetime takes effect; clamps keep the interval
-	/// between 0.45 and 1 second.
+	/// Shortens the spawn interval by reducetimenow and restarts the spawn invoke so it takes
+	/// effect; clamps keep the interval between 0.45 and 1 second.
 	/// </summary>
 	void Moretraffic()
 	{
 		randomgap=Mathf.Clamp (randomgap,15,50);
-		AIgeneratetime=Mathf.Clamp (AIgeneratetime,0.45f,1);
+		AIgeneratetime=Mathf.Clamp (AIgeneratetime-reducetimenow,0.45f,1);
 		CancelInvoke ("CheckPlayerspeed");
 		InvokeRepeating ("CheckPlayerspeed", 1, AIgeneratetime);
 	}
