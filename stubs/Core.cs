@@ -124,7 +124,7 @@ namespace UnityEngine
             {
                 Invocation next = null;
                 foreach (var i in invokes)
-                    if (i.Due <= Time.time + 1e-4f && (next == null || i.Due < next.Due || (i.Due == next.Due && i.Order < next.Order))) next = i;
+                    if (i.Due <= Time.time + 0.005f && (next == null || i.Due < next.Due || (i.Due == next.Due && i.Order < next.Order))) next = i;
                 if (next == null) return;
                 if (next.Rate > 0) { next.Due += next.Rate; next.Order = order++; }
                 else invokes.Remove(next);
@@ -162,7 +162,7 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray())
             {
                 if (!coroutines.Contains(c)) continue;
-                if (c.Wait != null ? Time.time - c.Since >= c.Wait.Seconds - 1e-4f : FrameCount > c.Frame) Step(c);
+                if (c.Wait != null ? Time.time - c.Since >= c.Wait.Seconds - 0.005f : FrameCount > c.Frame) Step(c);
             }
         }
 
