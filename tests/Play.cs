@@ -24,6 +24,7 @@ public abstract class Play : IDisposable
         PlayerPrefs.DeleteAll();
         foreach (var field in Statics.Value) field.Key.SetValue(null, field.Value);
         Time.timeScale = 1;
+        Time.time = 0;
         AudioListener.volume = 1;
         Input.acceleration = Vector3.zero;
         UnityEngine.Random.InitState(7);
