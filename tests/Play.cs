@@ -45,10 +45,10 @@ public abstract class Play : IDisposable
     /// <summary>Whether that page is open: a line of its own right under the Canvas.</summary>
     protected bool Open(string page) => Screen().Contains("\n  " + page + "\n");
 
-    protected void Endless() => Do("tap Menupage.ShowModesNow", "wait 1", "tap Modeselectionpage.EndLessClick", "wait 1", "tap Upgradepage.Startrace", "wait 0.02");
+    protected void Endless() => Do("tap Menupage.ShowModesNow", "wait 1", "tap Modeselectionpage.EndLessClick", "wait 1", "tap Upgradepage.Startrace", "wait 0.04");
 
     protected void Challenge(int number) => Do("tap Menupage.ShowModesNow", "wait 1", "tap Modeselectionpage.ShowChallengeselection", "wait 1",
-        "tap Missionselectionpage.Challengeclicked " + number, "wait 1", "tap Upgradepage.Startrace", "wait 0.02");
+        "tap Missionselectionpage.Challengeclicked " + number, "wait 1", "tap Upgradepage.Startrace", "wait 0.04");
 
     /// <summary>Runs the game until the condition holds, at most the given seconds.</summary>
     protected void Until(Func<bool> condition, float seconds)
