@@ -13,6 +13,8 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
+        internal static readonly List<BoxCollider> Boxes = new List<BoxCollider>();
+        internal static readonly List<Rigidbody> Bodies = new List<Rigidbody>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>();
         static readonly List<Invocation> invokes = new List<Invocation>();
@@ -32,7 +34,8 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var go in Objects.ToArray()) go.Drop();
-            Objects.Clear(); Behaviours.Clear(); invokes.Clear(); coroutines.Clear(); iTween.Tweens.Clear();
+            Objects.Clear(); Behaviours.Clear(); Boxes.Clear(); Bodies.Clear(); invokes.Clear(); coroutines.Clear(); iTween.Tweens.Clear();
+            Physics.Forget();
             SceneName = name;
             Build(scenes[name]);
         }
@@ -275,6 +278,8 @@ namespace UnityEngine
             c.gameObject = this;
             components.Add(c);
             if (c is MonoBehaviour mb) Engine.Behaviours.Add(mb);
+            if (c is BoxCollider box) Engine.Boxes.Add(box);
+            if (c is Rigidbody body) Engine.Bodies.Add(body);
         }
 
         public T GetComponent<T>() where T : class
@@ -322,7 +327,12 @@ namespace UnityEngine
         public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
-        internal virtual void Dropped() { destroyed = true; }
+        internal virtual void Dropped()
+        {
+            destroyed = true;
+            if (this is BoxCollider box) Engine.Boxes.Remove(box);
+            if (this is Rigidbody body) Engine.Bodies.Remove(body);
+        }
     }
 
     public class Behaviour : Component

@@ -112,31 +112,35 @@ namespace UnityEngine
     public static class Physics
     {
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
+        /// <summary>The boxes as of the last step, by their near z; queries see these, as in Unity.</summary>
+        static List<Box> boxes;
+        static float longest;
+
+        internal static void Forget()
+        {
+            boxes = null;
+            touching.Clear();
+        }
 
         struct Box { public BoxCollider Col; public Rigidbody Body; public Vector3 Min, Max; }
 
-        static List<Box> Boxes()
+        static void Snapshot()
         {
             var list = new List<Box>();
-            foreach (var go in Engine.Objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (var c in go.components)
-                    if (c is BoxCollider b && b.enabled && b.Bounds(out var min, out var max))
-                        list.Add(new Box { Col = b, Body = b.attachedRigidbody, Min = min, Max = max });
-            }
-            return list;
+            foreach (var b in Engine.Boxes)
+                if (b.enabled && b.gameObject.activeInHierarchy && b.Bounds(out var min, out var max))
+                    list.Add(new Box { Col = b, Body = b.attachedRigidbody, Min = min, Max = max });
+            boxes = list.OrderBy(b => b.Min.z).ToList();
+            longest = boxes.Count == 0 ? 0 : boxes.Max(b => b.Max.z - b.Min.z);
         }
 
         /// <summary>Moves the bodies, then sends the enter messages of the overlaps that began.</summary>
         internal static void Step()
         {
-            foreach (var go in Engine.Objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (var c in go.components.ToArray())
-                        if (c is Rigidbody rb) rb.Move(Time.deltaTime);
+            foreach (var rb in Engine.Bodies.ToArray())
+                if (rb.gameObject.activeInHierarchy) rb.Move(Time.deltaTime);
 
-            var boxes = Boxes().OrderBy(b => b.Min.z).ToList();
+            Snapshot();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             var began = new List<(Box, Box)>();
             for (int i = 0; i < boxes.Count; i++)
@@ -174,13 +178,27 @@ namespace UnityEngine
                 if (!mb.destroyed && box.Col.gameObject.activeInHierarchy) mb.Send(message, arg);
         }
 
+        static int First(float z)
+        {
+            int lo = 0, hi = boxes.Count;
+            while (lo < hi)
+            {
+                int mid = (lo + hi) / 2;
+                if (boxes[mid].Min.z < z) lo = mid + 1; else hi = mid;
+            }
+            return lo;
+        }
+
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             Vector3 d = direction.normalized;
             float best = maxDistance;
-            foreach (var box in Boxes())
+            if (boxes == null) Snapshot();
+            float near = Math.Min(origin.z, origin.z + d.z * maxDistance), far = Math.Max(origin.z, origin.z + d.z * maxDistance);
+            for (int i = First(near - longest); i < boxes.Count && boxes[i].Min.z <= far; i++)
             {
+                var box = boxes[i];
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
