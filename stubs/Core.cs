@@ -36,6 +36,7 @@ namespace UnityEngine
             foreach (var go in Objects.ToArray()) go.Drop();
             Objects.Clear(); Behaviours.Clear(); Boxes.Clear(); Bodies.Clear(); invokes.Clear(); coroutines.Clear(); iTween.Tweens.Clear();
             Physics.Forget();
+            pendingScene = null;
             SceneName = name;
             Build(scenes[name]);
         }
@@ -52,7 +53,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0, n = Mathf.RoundToInt(seconds * 50); i < n; i++) Frame();
+            for (int i = 0, n = (int)Math.Round(seconds * 50); i < n; i++) Frame();
         }
 
         public static void Frame()
@@ -114,11 +115,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour target, string method)
         {
             invokes.RemoveAll(i => i.Target == (object)target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.Target == (object)target && i.Method == method);
         }
 
         static void RunInvokes()
@@ -240,7 +236,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name = "GameObject")
         {
@@ -418,8 +413,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

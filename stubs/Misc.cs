@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float time;
     }
 
-    public enum KeyCode { None, Space, LeftControl, LeftArrow, RightArrow, UpArrow, DownArrow, Q, E, F }
+    public enum KeyCode { Space, LeftControl, LeftArrow, RightArrow, Q, E, F }
 
     /// <summary>Keys and axis hold for one frame; the tilt stays until set again.</summary>
     public static class Input

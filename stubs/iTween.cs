@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween
 {
-    public enum EaseType { linear, easeInOutSine, easeOutBack }
+    public enum EaseType { linear }
     public enum LoopType { none, loop, pingPong }
 
     internal class Tween
