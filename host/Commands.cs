@@ -38,7 +38,7 @@ public static class Commands
     public static string Run(string line)
     {
         try { return Do(line); }
-        catch (ArgumentException e) { return e.Message; }
+        catch (Exception e) { return "can't do that: " + e.Message; }
     }
 
     static string Do(string line)
@@ -52,7 +52,7 @@ public static class Commands
         {
             case "tap": return Tap(arg, rest);
             case "open": return Open(arg);
-            case "type": return Type(arg, words.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(arg) + arg.Length + 1) : "");
+            case "type": return Type(arg, rest ?? "");
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Engine.Frame(); return "";
             case "tilt": Input.acceleration = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0, 0); return "";
             case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
