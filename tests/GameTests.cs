@@ -111,10 +111,9 @@ public class GameTests : Play
     {
         Endless();
         Do("wait 15.1");
-        var enemies = GameManager.Instance.AIList.Select(e => e.GetComponent<AIcontrol>()).ToList();
-        Assert.Equal(2, enemies.Count);
-        var basic = enemies.Single(e => e.IsBasicEnemy);
-        var main = enemies.Single(e => !e.IsBasicEnemy);
+        Assert.Equal(2, GameManager.Instance.AIList.Count);
+        var basic = Enemy(true);
+        var main = Enemy(false);
         Assert.InRange(basic.transform.position.z - Player.transform.position.z, -15, -9);
         Assert.InRange(main.transform.position.z - Player.transform.position.z, 395, 401);
         Until(() => basic.AIFireControlRef.Shoteffects.Any(s => s.activeSelf), 10);

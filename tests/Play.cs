@@ -61,5 +61,8 @@ public abstract class Play : IDisposable
     protected static Gamecontrol Player => Gamecontrol.Obj;
     protected static UIcontrol Ui => UIcontrol.Obj;
 
+    protected static AIcontrol Enemy(bool basic) =>
+        GameManager.Instance.AIList.Select(e => e.GetComponent<AIcontrol>()).Single(e => e.IsBasicEnemy == basic);
+
     public void Dispose() { }
 }

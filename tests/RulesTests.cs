@@ -69,8 +69,8 @@ public class RulesTests : Play
     {
         Endless();
         Do("wait 15.1");
-        var basic = GameManager.Instance.AIList.Single(e => e.GetComponent<AIcontrol>().IsBasicEnemy).GetComponent<AIcontrol>();
-        var main = GameManager.Instance.AIList.Single(e => !e.GetComponent<AIcontrol>().IsBasicEnemy).GetComponent<AIcontrol>();
+        var basic = Enemy(true);
+        var main = Enemy(false);
         basic.DecreasePlayerHealth(false);
         basic.DecreasePlayerHealth(3f);
         main.DecreasePlayerHealth(true);
@@ -91,8 +91,8 @@ public class RulesTests : Play
         Endless();
         Player.Dontcrashnow = true;
         Do("wait 20.1");
-        var basic = GameManager.Instance.AIList.Single(e => e.GetComponent<AIcontrol>().IsBasicEnemy).GetComponent<AIcontrol>();
-        var main = GameManager.Instance.AIList.Single(e => !e.GetComponent<AIcontrol>().IsBasicEnemy).GetComponent<AIcontrol>();
+        var basic = Enemy(true);
+        var main = Enemy(false);
         basic.transform.position = Player.transform.position + new Vector3(0, 0, 1000);
         main.transform.position = Player.transform.position + new Vector3(0, 0, 1000);
         Do("wait 9");
