@@ -211,7 +211,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (!obj) return;
-            if (obj is GameObject go) { go.transform.SetParent(null); go.Drop(); Engine.Objects.Remove(go); return; }
             var c = (Component)obj;
             c.gameObject.components.Remove(c);
             c.Dropped();
@@ -309,7 +308,7 @@ namespace UnityEngine
             if (destroyed) return;
             destroyed = true;
             foreach (var c in components.ToArray()) c.Dropped();
-            foreach (var child in transform.children.ToArray()) { child.gameObject.Drop(); Engine.Objects.Remove(child.gameObject); }
+            foreach (var child in transform.children.ToArray()) child.gameObject.Drop();
         }
     }
 
@@ -362,8 +361,7 @@ namespace UnityEngine
             if (!calls.TryGetValue(name, out var call))
             {
                 var m = Find(GetType(), name, null);
-                if (m != null && m.ReturnType == typeof(void)) call = (Action)Delegate.CreateDelegate(typeof(Action), this, m);
-                else if (m != null) call = () => { var r = m.Invoke(this, null); if (r is IEnumerator e) StartCoroutine(e); };
+                if (m != null) call = (Action)Delegate.CreateDelegate(typeof(Action), this, m);
                 calls[name] = call;
             }
             if (call == null) return false;
