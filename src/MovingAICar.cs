@@ -61,9 +61,16 @@ public class MovingAICar : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A pooled car comes back as a new one: not oncoming unless the reuse sets it, and with its
+	/// overtake trigger armed again.
+	/// </summary>
 	void Movetopool()
 	{
 		gameObject.SetActive(false);
+		Istwoway = false;
+		for (int i = 0; i < transform.childCount; i++)
+			if (transform.GetChild(i).CompareTag("Scoretrigger")) transform.GetChild(i).gameObject.SetActive(true);
 		AIvehilcecontrol.Obj.Poolvehicles.Add(gameObject);
 	}
 

@@ -178,7 +178,7 @@ public class RulesTests : Play
     }
 
     [Fact]
-    public void Traffic_is_drawn_from_ten_prefabs_and_reused_at_full_health_from_a_pool_of_more_than_twenty()
+    public void Traffic_is_drawn_from_ten_prefabs_and_reused_as_new_from_a_pool_of_more_than_twenty()
     {
         Endless();
         Player.Dontcrashnow = true;
@@ -188,7 +188,13 @@ public class RulesTests : Play
         Assert.Equal(traffic.Allvehilces.Select(v => v.name), traffic.Vehicleindex.Select(n => "Vehicle" + n + "(Clone)"));
         var cars = traffic.Allvehilces.Take(21).Select(v => v.GetComponentInChildren<MovingAICar>()).ToList();
         cars[0].DecreasePlayerHealth(50, false);
-        foreach (var car in cars) car.transform.position = Player.transform.position - new Vector3(0, 0, 100);
+        GameObject Trigger(MovingAICar car) => Enumerable.Range(0, car.transform.childCount).Select(car.transform.GetChild).Single(t => t.CompareTag("Scoretrigger")).gameObject;
+        foreach (var car in cars)
+        {
+            car.transform.position = Player.transform.position - new Vector3(0, 0, 100);
+            car.Istwoway = true;
+            Trigger(car).SetActive(false);
+        }
         Do("wait 0.05");
         Assert.Equal(21, traffic.Poolvehicles.Count);
         Until(() => traffic.Poolvehicles.Count == 20, 1.1f);
@@ -196,6 +202,8 @@ public class RulesTests : Play
         Assert.Equal(traffic.offsetvalue, reused.transform.position.z);
         Assert.Equal(100, reused.Health);
         Assert.False(reused.PlayerHealthRef.gameObject.activeSelf);
+        Assert.False(reused.Istwoway);
+        Assert.True(Trigger(reused).activeSelf);
     }
 
     [Fact]
