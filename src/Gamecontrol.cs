@@ -752,6 +752,9 @@ public class Gamecontrol : MonoBehaviour
         Stopgamenow();
         Showcrashedpage();
         _UIcontrolobj.Invoke("Showresumepage", 2f);
+        // The mission timer stops with the game; a revive restarts it, a Survive one at 60 s.
+        _UIcontrolobj.CancelInvoke("Showmissiontimer");
+        _UIcontrolobj.Timerstopped = _UIcontrolobj.Missiontype == 2;
     }
 
     public void CheckMissionFinish()

@@ -118,6 +118,20 @@ public class RulesTests : Play
     }
 
     [Fact]
+    public void Survive_crashed_with_no_video_stays_failed()
+    {
+        PlayerPrefs.SetInt(Upgradepage.Totalchallengesunlocked, 3);
+        Challenge(2);
+        Do("wait 10");
+        Player.DecreasePlayerHealth(500);
+        Until(() => Ui.Levelcompleteset.activeSelf, 10);
+        Do("wait 60");
+        Assert.Contains("Label \"TRY AGAIN\"", Screen());
+        Assert.Equal(3, PlayerPrefs.GetInt(Upgradepage.Totalchallengesunlocked));
+        Assert.True(Upgradepage.CheckCash() < 700);
+    }
+
+    [Fact]
     public void Basic_in_time_fails_when_the_time_runs_out()
     {
         PlayerPrefs.SetInt(Upgradepage.Totalchallengesunlocked, 4);
