@@ -74,6 +74,13 @@ public	void	Menupageup()
 {
 	gameObject.SetActive(true);
 	Setanim.SetTrigger("Setin");
+	// Like the modes page, the main menu clears every origin flag, so Freeride after a challenge
+	// starts plain.
+	IsFromChallengespage	=	false;
+	IsFromDayNightmodepage	=	false;
+	Missionmode	=	false;
+	IsMultiplayer	=	false;
+	IsFromModeSelectionPage	=	false;
 }
 
 public	void	MenupageDown()

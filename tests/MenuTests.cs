@@ -20,6 +20,7 @@ public class MenuTests : Play
     [InlineData("tap Modeselectionpage.ShowChallengeselection|wait 1|tap Missionselectionpage.Challengeclicked 0", "Missionselectionpage")]
     [InlineData("tap Modeselectionpage.Multiplayerbuttonclick", "Upgradepage")]
     [InlineData("tap Modeselectionpage.ShowMenunow|wait 1|tap Menupage.ShowDayNightmodepage|wait 1|tap Daynightmodeselection.Onewayclicked false", "Daynightmodeselection")]
+    [InlineData("tap Modeselectionpage.ShowChallengeselection|wait 1|tap Missionselectionpage.Challengeclicked 0|wait 1|tap Upgradepage.BackBtnClick|wait 1|tap Missionselectionpage.ShowMenunow|wait 1|tap Menupage.ShowDayNightmodepage|wait 1|tap Daynightmodeselection.Onewayclicked false", "Daynightmodeselection")]
     public void Menu_after_a_race_reopens_the_page_the_player_came_from(string taps, string page)
     {
         Do("tap Menupage.ShowModesNow", "wait 1");
@@ -28,6 +29,7 @@ public class MenuTests : Play
         Assert.Equal("Menu", Engine.SceneName);
         Assert.True(Open(page));
         Assert.False(Open("Menupage"));
+        Assert.Equal(page == "Missionselectionpage", Open("Missionselectionpage"));
     }
 
     [Fact]
