@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    /// <summary>On-screen buttons by what they do ("Class.Method" or "open Class"), set by the scenes.</summary>
+    /// <summary>On-screen buttons by the command that taps them ("tap Class.Method [arg]" or "open Class"), set by the scenes.</summary>
     public static readonly Dictionary<string, List<GameObject>> Buttons = new Dictionary<string, List<GameObject>>();
     static readonly Dictionary<GameObject, string> labels = new Dictionary<GameObject, string>();
 
@@ -21,9 +21,9 @@ public static class Commands
         Engine.LoadScene("Menu");
     }
 
-    public static void Wire(GameObject button, string action, string label)
+    public static void Wire(GameObject button, string label)
     {
-        if (!Buttons.TryGetValue(action, out var list)) Buttons[action] = list = new List<GameObject>();
+        if (!Buttons.TryGetValue(label, out var list)) Buttons[label] = list = new List<GameObject>();
         list.Add(button);
         labels[button] = labels.TryGetValue(button, out var before) ? before + " | " + label : label;
     }
@@ -79,8 +79,8 @@ public static class Commands
 
     static string Tap(string target, string arg)
     {
-        if (!Buttons.ContainsKey(target)) return "no button does " + target;
-        if (!OnScreen(target)) return "refused: the " + target + " button is not on screen";
+        string command = target + (arg == null ? "" : " " + arg);
+        if (!OnScreen("tap " + command)) return "refused: the " + command + " button is not on screen";
         string[] parts = target.Split('.');
         var type = Find(parts[0]);
         var method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance);

@@ -63,7 +63,7 @@ public static class Scenes
 
     static void Wire(GameObject button, string action, string arg = null)
     {
-        Commands.Wire(button, action, (action.StartsWith("open ") ? "" : "tap ") + action + (arg == null ? "" : " " + arg));
+        Commands.Wire(button, (action.StartsWith("open ") ? "" : "tap ") + action + (arg == null ? "" : " " + arg));
     }
 
     static T Page<T>(GameObject canvas, string name) where T : MonoBehaviour, new()
