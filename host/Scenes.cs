@@ -241,6 +241,8 @@ public static class Scenes
     {
         Commands.Forget();
         var sun = Go("Directional Light").AddComponent<Light>();
+        RenderSettings.skybox = new Material { name = "Daysky" };
+        RenderSettings.ambientLight = RenderSettings.fogColor = new Color(0.7f, 0.75f, 0.8f);
         Go("Createplayer").AddComponent<Createplayer>();
         var look = Go("Lookpoint", y: 1);
         var path = Go("Intropath").AddComponent<iTweenPath>();

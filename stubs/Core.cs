@@ -37,6 +37,9 @@ namespace UnityEngine
             Objects.Clear(); Behaviours.Clear(); Boxes.Clear(); Bodies.Clear(); invokes.Clear(); coroutines.Clear(); iTween.Tweens.Clear();
             Physics.Forget();
             pendingScene = null;
+            // Each scene loads with its own lighting: the builder sets it, or it stays at none.
+            RenderSettings.skybox = null;
+            RenderSettings.ambientLight = RenderSettings.fogColor = default(Color);
             SceneName = name;
             Build(scenes[name]);
         }

@@ -21,7 +21,8 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Behaviour
     {
-        public float value;
+        float _value;
+        public float value { get { return _value; } set { _value = Mathf.Clamp01(value); } }
     }
 
     public class Button : Behaviour
