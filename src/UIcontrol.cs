@@ -569,6 +569,7 @@ public class UIcontrol : MonoBehaviour
     public void Homeclicked()
     {
         _playerref.Stopgamenow();
+        CancelInvoke("Showmissiontimer");
         Hidepauseset();
         Resumpageset.SetActive(false);
         // Leaving goes through the results screen so collected coins are still banked.

@@ -117,13 +117,16 @@ public class RulesTests : Play
         Assert.True(Gamecontrol.Collectedcoins >= 700);
     }
 
-    [Fact]
-    public void Survive_crashed_with_no_video_stays_failed()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Survive_left_early_stays_failed(bool byHome)
     {
         PlayerPrefs.SetInt(Upgradepage.Totalchallengesunlocked, 3);
         Challenge(2);
         Do("wait 10");
-        Player.DecreasePlayerHealth(500);
+        if (byHome) Do("tap UIcontrol.Showpauseset", "tap UIcontrol.Homeclicked");
+        else Player.DecreasePlayerHealth(500);
         Until(() => Ui.Levelcompleteset.activeSelf, 10);
         Do("wait 60");
         Assert.Contains("Label \"TRY AGAIN\"", Screen());
