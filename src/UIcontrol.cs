@@ -570,6 +570,8 @@ public class UIcontrol : MonoBehaviour
     {
         _playerref.Stopgamenow();
         CancelInvoke("Showmissiontimer");
+        // A finish's pending results call is dropped, so the coins are banked once.
+        CancelInvoke("Showresultspage");
         Hidepauseset();
         Resumpageset.SetActive(false);
         // Leaving goes through the results screen so collected coins are still banked.

@@ -180,6 +180,18 @@ public class RulesTests : Play
         Assert.True(Upgradepage.CheckCash() < 500);
     }
 
+    [Fact]
+    public void Home_right_after_a_finish_banks_the_coins_once()
+    {
+        Challenge(0);
+        Do("wait 6");
+        Ui.TotalBasicEnemiesKilled = 2;
+        Ui.SetKilledCount();
+        Do("wait 0.1", "tap UIcontrol.Showpauseset", "tap UIcontrol.Homeclicked", "wait 5");
+        Assert.True(Gamecontrol.Collectedcoins >= 500);
+        Assert.Equal(Gamecontrol.Collectedcoins, Upgradepage.CheckCash());
+    }
+
     [Theory]
     [InlineData(false, "YOU WON!")]
     [InlineData(true, "YOU LOSE!")]
