@@ -495,12 +495,11 @@ public class Gamecontrol : MonoBehaviour
 			if (Menupage.Missionmode && col.transform.name.Contains("Heavy") && _UIcontrolobj.Missiontype == 2) {
 				_UIcontrolobj.OvertakeHeavyvehilcecount++;
 			}
-			// count only rises when the voice plays, so it plays on every hit of a value above 6
-			// while count is a multiple of 10.
+			// count rises on every overtake; the voice plays on every tenth one with a value above 6.
 			if (value > 6 && count % 10 == 0) {
 				PlayplayerSolovoicenow(5);
-				count++;
 			}
+			count++;
 		}
 		if (col.transform.CompareTag("Coin")) {
 			col.transform.localScale = Vector3.zero;
@@ -600,9 +599,9 @@ public class Gamecontrol : MonoBehaviour
 
         _Bikerigidbody.velocity = Vector3.zero;
 		_Bikerigidbody.angularVelocity = Vector3.zero;
-        // The intro constraints are used again here so the car cannot tip until the physics
-        // settles.
-        _Bikerigidbody.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
+        // Only rotation is frozen again, as after Startnow, so the car cannot tip but can still
+        // fall and land.
+        _Bikerigidbody.constraints = RigidbodyConstraints.FreezeRotation;
         // PlayerFinalPos is the position saved in CrashVehicle, so the car resumes at the crash
         // spot.
         transform.position = PlayerFinalPos;

@@ -153,6 +153,7 @@ public class GameTests : Play
         Assert.True(Vector3.Distance(spot, Player.transform.position) < 1);
         Assert.Equal(100, Player.PlayerHealth);
         Assert.True(Player.Dontcrashnow && Player.Shieldobj.activeSelf);
+        Assert.Equal(RigidbodyConstraints.FreezeRotation, Player._Bikerigidbody.constraints);
         Do("wait 3.1");
         Assert.False(Player.Dontcrashnow);
         Assert.False(Player.IsCrashed);
