@@ -39,7 +39,7 @@ public	void	ModeselectionDown()
 
 public	void	ShowDayNightmodeselection()
 {
-	Missionselectionpage.Obj.Invoke("Missionselectionup",0.5f);
+	Daynightmodeselection.Obj.Invoke("Daynightpopup",0.5f);
 	
 	
 	ModeselectionDown();
