@@ -88,6 +88,9 @@ public class Storepage : MonoBehaviour {
 
 	public void Storeup()
     {
+        // A close still pending is done now, so the reopened store stays open and starts afresh.
+        CancelInvoke("Disablenow");
+        Disablenow();
         gameObject.SetActive(true);
         Setanim.SetTrigger("Setin");
         // Delay gives the popup a moment after activation before the pulse starts.
