@@ -171,6 +171,7 @@ public static class Scenes
         modes.Availablecahtext = Txt(modes.gameObject, "Cash");
         Btn(modes.gameObject, "Endless", "Modeselectionpage.EndLessClick");
         Btn(modes.gameObject, "Challenges", "Modeselectionpage.ShowChallengeselection");
+        Btn(modes.gameObject, "Daynight", "Modeselectionpage.ShowDayNightmodeselection");
         Btn(modes.gameObject, "Multiplayer", "Modeselectionpage.Multiplayerbuttonclick");
         Btn(modes.gameObject, "Store", "Modeselectionpage.ShowStorenow");
         Btn(modes.gameObject, "Back", "Modeselectionpage.ShowMenunow");

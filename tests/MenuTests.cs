@@ -38,6 +38,10 @@ public class MenuTests : Play
         Upgradepage.Addcash(250);
         Do("tap Menupage.ShowModesNow", "wait 1");
         Assert.Contains("Cash \"250\"", Screen());
+        Do("tap Modeselectionpage.ShowDayNightmodeselection", "wait 1");
+        Assert.True(Open("Daynightmodeselection"));
+        Assert.False(Open("Modeselectionpage"));
+        Do("tap Daynightmodeselection.Showmodespage", "wait 1");
         Do("tap Modeselectionpage.Multiplayerbuttonclick", "wait 1");
         Assert.True(Menupage.IsMultiplayer);
         Assert.Contains("Race  [tap Upgradepage.Startrace]", Screen());
