@@ -1,4 +1,4 @@
-// Jobs 11 to 23: the Game scene, reached from the Menu and played as a person plays it.
+// The Game scene, reached from the Menu and played as a person plays it.
 using System.Linq;
 using UnityEngine;
 using Xunit;

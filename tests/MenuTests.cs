@@ -1,4 +1,4 @@
-// Jobs 1 to 10: the Menu scene, played as a person taps it.
+// The Menu scene, played as a person taps it.
 using System.IO;
 using UnityEngine;
 using Xunit;

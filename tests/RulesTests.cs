@@ -1,4 +1,4 @@
-// The rules the jobs rest on: steering, speed and boost caps, health and the crash, enemies,
+// The rules the game rests on: steering, speed and boost caps, health and the crash, enemies,
 // missions, unlocks and rewards, the multiplayer outcome, traffic numbers, pool and lanes.
 using System.Linq;
 using UnityEngine;
