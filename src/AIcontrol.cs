@@ -217,9 +217,9 @@ public class AIcontrol : MonoBehaviour
 	{
 		// Random.Range with int arguments excludes the upper bound, so the base speed is 50 to 54.
 		DefaultSpeed = UnityEngine.Random.Range(50, 55);
-		speed = (float)DefaultSpeed;
+		speed = DefaultSpeed;
 		// Gives 50 to 140 in steps of 10, since the int range is 5 to 14.
-		Maxspeed = (float)UnityEngine.Random.Range(5, 15) * 10f;
+		Maxspeed = UnityEngine.Random.Range(5, 15) * 10f;
 		Nitroeffect.SetActive(false);
 		Intronow = true;
 		pos = base.transform.position;
@@ -314,9 +314,9 @@ public class AIcontrol : MonoBehaviour
 					speed = 40f;
 				}
 				speed += 3f * Time.deltaTime;
-				if (speed > (float)DefaultSpeed)
+				if (speed > DefaultSpeed)
 				{
-					speed = (float)DefaultSpeed;
+					speed = DefaultSpeed;
 				}
 			}
 			else if (distanceToPlayer < 40f && speed < 40f)
@@ -343,7 +343,7 @@ public class AIcontrol : MonoBehaviour
 					speed = 5f;
 				}
 			}
-			else if (speed > (float)this.DefaultSpeed)
+			else if (speed > this.DefaultSpeed)
 			{
 				speed -= 2f * Time.deltaTime;
 			}
@@ -358,9 +358,9 @@ public class AIcontrol : MonoBehaviour
 					speed = 40f;
 				}
 				speed += 3f * Time.deltaTime;
-				if (speed > (float)this.DefaultSpeed)
+				if (speed > this.DefaultSpeed)
 				{
-					speed = (float)DefaultSpeed;
+					speed = DefaultSpeed;
 				}
 			}
 			else if (distanceToPlayer < 40f && speed < 40f)
@@ -387,7 +387,7 @@ public class AIcontrol : MonoBehaviour
 					speed = 10f;
 				}
 			}
-			else if (speed > (float)this.DefaultSpeed)
+			else if (speed > this.DefaultSpeed)
 			{
 				speed -= 2f * Time.deltaTime;
 			}

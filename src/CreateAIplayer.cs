@@ -114,7 +114,7 @@ public class CreateAIplayer : MonoBehaviour
 
         // The prefab is loaded by name from Resources/NewCars, so every name in the lists must
         // match a prefab there.
-        var AIPlayer = (GameObject)Instantiate(Resources.Load("NewCars/" + EnemyGenerateList[UIcontrol.Missionnumber].EnemyNames[EnemyCreatedCount]), AIPos, Quaternion.identity) as GameObject;
+        var AIPlayer = Instantiate(Resources.Load("NewCars/" + EnemyGenerateList[UIcontrol.Missionnumber].EnemyNames[EnemyCreatedCount]), AIPos, Quaternion.identity) as GameObject;
         GameManager.Instance.AIList.Add(AIPlayer);
 
         AIPlayer.transform.SetParent(AIvehilcecontrol.Obj.MainEnemyParent.transform);
@@ -185,7 +185,7 @@ public class CreateAIplayer : MonoBehaviour
 
         int CarIndex = Random.Range(0, EnemyBasicNames.Length);         // New Basic Car Index
 
-        var AIPlayer = (GameObject)Instantiate(Resources.Load("NewCars/" + EnemyBasicNames[CarIndex]), AIPos, Quaternion.identity) as GameObject;
+        var AIPlayer = Instantiate(Resources.Load("NewCars/" + EnemyBasicNames[CarIndex]), AIPos, Quaternion.identity) as GameObject;
         GameManager.Instance.AIList.Add(AIPlayer);
         AIPlayer.transform.SetParent(AIvehilcecontrol.Obj.BasicEnemyParent.transform);
 
@@ -245,7 +245,7 @@ public class CreateAIplayer : MonoBehaviour
         //Setting Z spawn pos to 400
 
 
-        var AIPlayer = (GameObject)Instantiate(Resources.Load("NewCars/" + EnemyMainNames[CarIndex]), AIPos, Quaternion.identity) as GameObject;
+        var AIPlayer = Instantiate(Resources.Load("NewCars/" + EnemyMainNames[CarIndex]), AIPos, Quaternion.identity) as GameObject;
         GameManager.Instance.AIList.Add(AIPlayer);
         AIPlayer.transform.SetParent(AIvehilcecontrol.Obj.MainEnemyParent.transform);
 

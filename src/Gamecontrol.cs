@@ -269,7 +269,7 @@ public class Gamecontrol : MonoBehaviour
 		}
 		carbodyeuler = Carbody.transform.eulerAngles;
 		// Body roll is Steerinput times -4 degrees, or times -10 in camera view 2.
-		carbodyeuler.z = Steerinput * (float)-Rotatinvalue * 2f;
+		carbodyeuler.z = Steerinput * -Rotatinvalue * 2f;
 		if (_camfollowobj.Camviewvalue != 3 && !IsInAir) {
 			if (speed > 5f) {
 				// At the lane edge the body and chassis are eased back upright instead of leaning

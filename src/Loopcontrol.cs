@@ -40,7 +40,7 @@ public class Loopcontrol : MonoBehaviour
 			Currenttracknumber = 0;
 		}
 		// New pieces are placed back to back, 2000 units apart by default, at height 0.
-		Trackpos.z += (float)Addeddistance;
+		Trackpos.z += Addeddistance;
 		Trackpos.y = 0f;
 		Alltracks[Currenttracknumber].SetActive(true);
 		Alltracks[Currenttracknumber].transform.position = Trackpos;

@@ -31,7 +31,7 @@ public class Profilepage : MonoBehaviour
 		// Names must be at least 4 characters long; shorter entries show the validation text and
 		// are not saved.
 		if (_Inputfieldref.text.Length > 3) {
-			PlayerPrefs.SetString(Upgradepage.Username, _Inputfieldref.text.ToString());
+			PlayerPrefs.SetString(Upgradepage.Username, _Inputfieldref.text);
 			gameObject.SetActive(false);
 		} else {
 			Validationtext.gameObject.SetActive(true);
