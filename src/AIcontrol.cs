@@ -45,7 +45,7 @@ public class AIcontrol : MonoBehaviour
 
 	public static bool Boosterclicked;
 
-	public AIcontrol.Controltype _Controltype;
+	public Controltype _Controltype;
 
 	public GameObject[] Coineffect;
 
@@ -222,8 +222,8 @@ public class AIcontrol : MonoBehaviour
 		Maxspeed = UnityEngine.Random.Range(5, 15) * 10f;
 		Nitroeffect.SetActive(false);
 		Intronow = true;
-		pos = base.transform.position;
-		base.transform.position = this.pos;
+		pos = transform.position;
+		transform.position = pos;
 		if (!IsBasicEnemy)
 		{
 			// Main rivals wait out a 5 second intro before driving; basic enemies join almost at
@@ -246,7 +246,7 @@ public class AIcontrol : MonoBehaviour
 		// released during a crash.
 		_Bikerigidbody.constraints = (RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY);
 		Accel = true;
-		Initialpos = base.transform.position.z;
+		Initialpos = transform.position.z;
 		Sportlightobj.intensity = 0.1f;
 		_AIvehicleref = AIvehilcecontrol.Obj;
 		SetEnemyMark();
@@ -299,13 +299,13 @@ public class AIcontrol : MonoBehaviour
 		{
 			return;
 		}
-		this.MainPlayerPos = _AIvehicleref.Playerobj.transform.position;
-		this.thisPlayerPos = base.transform.position;
+		MainPlayerPos = _AIvehicleref.Playerobj.transform.position;
+		thisPlayerPos = transform.position;
 		if (IsBasicEnemy)
 		{
 			// Positive means this rival is ahead of the player along z.
-			distanceToPlayer = this.thisPlayerPos.z - this.MainPlayerPos.z;
-			if (this.MainPlayerPos.z > this.thisPlayerPos.z)
+			distanceToPlayer = thisPlayerPos.z - MainPlayerPos.z;
+			if (MainPlayerPos.z > thisPlayerPos.z)
 			{
 				// When behind, speed snaps up to at least 40, then climbs 3 per second up to
 				// DefaultSpeed.
@@ -343,22 +343,22 @@ public class AIcontrol : MonoBehaviour
 					speed = 5f;
 				}
 			}
-			else if (speed > this.DefaultSpeed)
+			else if (speed > DefaultSpeed)
 			{
 				speed -= 2f * Time.deltaTime;
 			}
 		}
 		else
 		{
-			distanceToPlayer = this.thisPlayerPos.z - this.MainPlayerPos.z;
-			if (this.MainPlayerPos.z > this.thisPlayerPos.z)
+			distanceToPlayer = thisPlayerPos.z - MainPlayerPos.z;
+			if (MainPlayerPos.z > thisPlayerPos.z)
 			{
 				if (speed < 40f)
 				{
 					speed = 40f;
 				}
 				speed += 3f * Time.deltaTime;
-				if (speed > this.DefaultSpeed)
+				if (speed > DefaultSpeed)
 				{
 					speed = DefaultSpeed;
 				}
@@ -387,7 +387,7 @@ public class AIcontrol : MonoBehaviour
 					speed = 10f;
 				}
 			}
-			else if (speed > this.DefaultSpeed)
+			else if (speed > DefaultSpeed)
 			{
 				speed -= 2f * Time.deltaTime;
 			}
@@ -400,7 +400,7 @@ public class AIcontrol : MonoBehaviour
 	/// </summary>
 	bool IsHitAI()
 	{
-		CurrentPos = base.transform.position;
+		CurrentPos = transform.position;
 		CurrentPos.y = 1.0f;
 		// Directions here are not normalised; Raycast normalises them, so the distance argument
 		// alone sets the 50-unit reach.
@@ -416,7 +416,7 @@ public class AIcontrol : MonoBehaviour
 
 	void OnDrawGizmos()
 	{
-		CurrentPosNew = base.transform.position;
+		CurrentPosNew = transform.position;
 		CurrentPosNew.y = 1f;
 		Gizmos.color = new Color(1, 0, 0, 0.5f);
 		Gizmos.DrawLine(CurrentPosNew, CurrentPosNew + new Vector3(10f, 0, 0));
@@ -445,10 +445,9 @@ public class AIcontrol : MonoBehaviour
 		{
 			if (AIFireControlRef != null)
 			{
-				float zdistance = Mathf.Abs(_AIvehicleref.Playerobj.transform.position.z - base.transform.position.z);
 				// distanceToPlayer is refreshed in LateUpdate, so this reads the value from the
 				// previous frame.
-				if (isFiring == false && TimeToSpawn >= waitTimeToFire && distanceToPlayer < maxDistanceToShoot && base.transform.position.z > _AIvehicleref.Playerobj.transform.position.z - 5)
+				if (isFiring == false && TimeToSpawn >= waitTimeToFire && distanceToPlayer < maxDistanceToShoot && transform.position.z > _AIvehicleref.Playerobj.transform.position.z - 5)
 				{
 					isFiring = true;
 					AIFireControlRef.Fire();
@@ -463,7 +462,7 @@ public class AIcontrol : MonoBehaviour
 				TimeToSpawn += Time.deltaTime;
 			}
 		}
-		pos = base.transform.position;
+		pos = transform.position;
 		if (IsHitAI())
 		{
 			// Only these tags start a dodge; any other hit clears all steering state so the rival
@@ -506,12 +505,12 @@ public class AIcontrol : MonoBehaviour
 					checkRandomDirection = UnityEngine.Random.Range(0, 2);
 					if (checkRandomDirection == 0)
 					{
-						if (!Physics.Raycast(base.transform.position, base.transform.right, out hit, 3f))
+						if (!Physics.Raycast(transform.position, transform.right, out hit, 3f))
 						{
 							TakeRightlean = true;
 							CheckedDirection = true;
 						}
-						else if (!Physics.Raycast(base.transform.position, base.transform.right * -1, out hit, 3))
+						else if (!Physics.Raycast(transform.position, transform.right * -1, out hit, 3))
 						{
 							TakeLeftlean = true;
 							CheckedDirection = true;
@@ -519,12 +518,12 @@ public class AIcontrol : MonoBehaviour
 					}
 					else if (checkRandomDirection == 1)
 					{
-						if (!Physics.Raycast(base.transform.position, base.transform.right * -1, out hit, 3f))
+						if (!Physics.Raycast(transform.position, transform.right * -1, out hit, 3f))
 						{
 							TakeLeftlean = true;
 							CheckedDirection = true;
 						}
-						else if (!Physics.Raycast(base.transform.position, base.transform.right, out hit, 3))
+						else if (!Physics.Raycast(transform.position, transform.right, out hit, 3))
 						{
 							TakeRightlean = true;
 							CheckedDirection = true;
@@ -592,7 +591,7 @@ public class AIcontrol : MonoBehaviour
 
 		// The position is written directly after the velocity, so the sideways steering shift
 		// bypasses physics.
-		base.transform.position = pos;
+		transform.position = pos;
 		// Stored in a static, so the last rival to run sets the shared value.
 		Travelleddistance = (pos.z - Initialpos) / 4;
 		if (Boosterclicked && Boostercount > 0)
@@ -875,14 +874,14 @@ public class AIcontrol : MonoBehaviour
 		CarBlastEffectIndex = GameManager.Instance.CarBlastIndex;
 
 		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].transform.SetParent(_Bikerigidbody.transform);
-		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].transform.position = this.gameObject.transform.position + new Vector3(0f, 2, 0);
+		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].transform.position = gameObject.transform.position + new Vector3(0f, 2, 0);
 		// Toggling off then on restarts the effect even if it was already active.
 		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].SetActive(false);
 		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].SetActive(true);
 		yield return new WaitForSeconds(0.3f);
 		// The global slow-motion affects the whole game until SetDefalutTime resets it.
 		Time.timeScale = 0.3f;
-		GameManager.Instance.Blasteffect.transform.position = this.gameObject.transform.position + new Vector3(0f, 1.1f, 0);
+		GameManager.Instance.Blasteffect.transform.position = gameObject.transform.position + new Vector3(0f, 1.1f, 0);
 		GameManager.Instance.Blasteffect.SetActive(false);
 		GameManager.Instance.Blasteffect.SetActive(true);
 		yield return new WaitForSeconds(0.1f);
@@ -906,7 +905,7 @@ public class AIcontrol : MonoBehaviour
 	public void Makecrashfalse()
 	{
 		CancelInvoke("checkPlayerDistance");
-		this.GetComponent<Rigidbody>().isKinematic = false;
+		GetComponent<Rigidbody>().isKinematic = false;
 		// Unparents the pooled effect before deactivating this object, so the shared effect is not
 		// disabled along with it.
 		GameManager.Instance.CarBlastEffect[CarBlastEffectIndex].transform.SetParent(null);

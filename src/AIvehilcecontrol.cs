@@ -34,7 +34,6 @@ public class AIvehilcecontrol : MonoBehaviour {
 	float prevrandomposx;
 	public float offsetvalue;
 	float randomgap=40;
-	Vector3 temppos;
 	Vector3 coinpos;
 	Vector3 currentcoinpos;
 	Vector3 Boosterpos;
@@ -224,8 +223,7 @@ public class AIvehilcecontrol : MonoBehaviour {
 					}
 					// The y from the oncoming branch is always overwritten here, first by the
 					// car's current y and then by defaultPosY when a MovingAICar is present.
-					temppos = Poolvehicles [i].transform.position;
-					pos.y = temppos.y;
+					pos.y = Poolvehicles [i].transform.position.y;
 					if (Poolvehicles [i].GetComponent <MovingAICar> ()) {
 						pos.y = Poolvehicles [i].GetComponent <MovingAICar> ().defaultPosY;
 					}
@@ -310,7 +308,7 @@ public class AIvehilcecontrol : MonoBehaviour {
 			{
 				if (Boosters [i].activeSelf == false) {
 					Boosters[i].transform.position=Boosterpos;
-					Boosters[i].transform.gameObject.SetActive(true);
+					Boosters[i].SetActive(true);
 
 					break;
 				}

@@ -20,11 +20,11 @@ public class Checkbooster : MonoBehaviour {
 		if (Random.Range (1, 10) < 5) {
 			Magnetobj.SetActive (false);
 			Boosterobj.SetActive (true);
-			this.transform.tag = "Booster";
+			transform.tag = "Booster";
 		} else {
 			Magnetobj.SetActive (true);
 			Boosterobj.SetActive (false);
-			this.transform.tag = "Magnet";
+			transform.tag = "Magnet";
 		}
 	}
 	void LateUpdate()

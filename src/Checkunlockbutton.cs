@@ -39,7 +39,7 @@ public	void	Checkbuttonstatus()
 			}
 				if	(	_NumberofUnlocked	>=	9	)
 				{
-					this.gameObject.SetActive(false);
+					gameObject.SetActive(false);
 				}
 
 		}
@@ -49,7 +49,7 @@ public	void	Checkbuttonstatus()
 		// The button hides at 15 or more unlocked challenges.
 		if	(	PlayerPrefs.GetInt(Upgradepage.Totalchallengesunlocked)	>=	15	)
 			{
-				this.gameObject.SetActive(false);
+				gameObject.SetActive(false);
 			}
 		}
 

@@ -11,7 +11,7 @@ public class Createplayer : MonoBehaviour
 
         // Bikeindexvalue is zero-based while prefab names start at 1, so index 0 loads "NewCar1".
         // This runs in Awake so that Gamecontrol.Obj exists before other scripts' Start uses it.
-        GameObject playerObj = Instantiate(Resources.Load("NewCars/" + "NewCar" + (Upgradepage.Bikeindexvalue + 1)), new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity) as GameObject;
+        GameObject playerObj = Instantiate(Resources.Load("NewCars/NewCar" + (Upgradepage.Bikeindexvalue + 1)), new Vector3(transform.position.x, 0, transform.position.z), Quaternion.identity) as GameObject;
         playerObj.name = "Player";                                           // Gameobject name is changed
         playerObj.GetComponentInChildren<BoxCollider>().name = "PlayerCollider";
         playerObj.GetComponentInChildren<BoxCollider>().tag = "Player";
@@ -19,8 +19,7 @@ public class Createplayer : MonoBehaviour
 
 
         // The health handler has to be linked before SetPlayerHealth is called below.
-        GameObject PlayerHealthGo = playerObj.GetComponent<Gamecontrol>().PlayerHealthObj;
-        playerObj.GetComponentInChildren<Gamecontrol>().PlayerHealthRef = PlayerHealthGo.GetComponent<PlayerHealthHandler>();
+        playerObj.GetComponentInChildren<Gamecontrol>().PlayerHealthRef = playerObj.GetComponent<Gamecontrol>().PlayerHealthObj.GetComponent<PlayerHealthHandler>();
 
         // The same prefab serves both player and enemies, so the AI scripts are removed from the
         // player copy.

@@ -383,7 +383,7 @@ public class Gamecontrol : MonoBehaviour
         // that car by 50, and takes 20 from the player, then returns so the checks below are
         // skipped.
         if (col.transform.CompareTag("AI")) {
-            Crashsound.clip = Crashsounds[UnityEngine.Random.Range(0, Crashsounds.Length)];
+            Crashsound.clip = Crashsounds[Random.Range(0, Crashsounds.Length)];
 			Crashsound.Play();
             if (!Dontcrashnow)
             {
@@ -514,7 +514,7 @@ public class Gamecontrol : MonoBehaviour
 			PlayplayerSolovoicenow(6);
 		}
 		if (col.transform.CompareTag("Dummycoin")) {
-			col.transform.gameObject.SetActive(false);
+			col.gameObject.SetActive(false);
 			Checkcoineffect();
 		}
 		if (col.transform.CompareTag("Multiplayercheckpoint")) {
@@ -592,8 +592,8 @@ public class Gamecontrol : MonoBehaviour
 		Accel = false;
 		Rightlean = false;
 		Leftlean = false;
-		transform.rotation = Quaternion.Euler(0f, 0f, 0f);
-		Chasisobj.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+		transform.rotation = Quaternion.identity;
+		Chasisobj.transform.rotation = Quaternion.identity;
 		Steerinput = 0f;
         Debug.Log("resumenow ismultiplayer=" + Menupage.IsMultiplayer);
 
