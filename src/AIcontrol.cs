@@ -27,7 +27,7 @@ public class AIcontrol : MonoBehaviour
 
 	public int Crashdirection = -1;
 
-	private float Rotatinvalue = 5f;
+	private float Rotationvalue = 5f;
 
 	public float Steerinput;
 
@@ -551,7 +551,7 @@ public class AIcontrol : MonoBehaviour
 		pos.x = Mathf.Clamp(pos.x, -5f, 5f);
 		pos.y = 0;
 		carbodyeuler = Carbody.transform.eulerAngles;
-		carbodyeuler.z = Steerinput * -Rotatinvalue;
+		carbodyeuler.z = Steerinput * -Rotationvalue;
 
 		if (pos.x <= -5)
 		{
@@ -636,7 +636,7 @@ public class AIcontrol : MonoBehaviour
 			{
 				Deaccel = true;
 				// Deaccel guards the Invoke so overlapping AI bumps schedule only one recovery.
-				Invoke("Accelarateagain", 2f);
+				Invoke("Accelerateagain", 2f);
 			}
 			PlayplayerRandomvoicenow(8, 11);
 		}
@@ -680,7 +680,7 @@ public class AIcontrol : MonoBehaviour
 		}
 	}
 
-	void Accelarateagain()
+	void Accelerateagain()
 	{
 		Accel = true;
 		Deaccel = false;
@@ -824,7 +824,7 @@ public class AIcontrol : MonoBehaviour
 	}
 	/// <summary>
 	/// Removes itself from the AI list, stops firing and picks a random side to tumble;
-	/// SetDefalutTime restores normal time after the slow-motion, and the object is recycled after
+	/// SetDefaultTime restores normal time after the slow-motion, and the object is recycled after
 	/// 5 seconds.
 	/// </summary>
 	public void CrashVehicle()
@@ -847,12 +847,12 @@ public class AIcontrol : MonoBehaviour
 		}
 		TimeToSpawn = 0;
 		IsCrashed = true;
-		Invoke("SetDefalutTime", 1.5f);
-		StartCoroutine(foreceapply(0, Crashdirection));
+		Invoke("SetDefaultTime", 1.5f);
+		StartCoroutine(Forceapply(0, Crashdirection));
 		Invoke("Makecrashfalse", 5f);
 	}
 
-	void SetDefalutTime()
+	void SetDefaultTime()
 	{
 		Time.timeScale = 1;
 	}
@@ -860,7 +860,7 @@ public class AIcontrol : MonoBehaviour
 	/// <summary>
 	/// Direction is not used; Dirnew (±1) picks the side of the sideways push.
 	/// </summary>
-	public IEnumerator foreceapply(float Direction, float Dirnew)
+	public IEnumerator Forceapply(float Direction, float Dirnew)
 	{
 		Debug.LogWarning("--------------- crash Vehicle index=" + GameManager.Instance.CarBlastIndex);
 		// Blast effects come from a shared pool used round-robin; the index is kept so
@@ -879,7 +879,7 @@ public class AIcontrol : MonoBehaviour
 		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].SetActive(false);
 		GameManager.Instance.CarBlastEffect[GameManager.Instance.CarBlastIndex].SetActive(true);
 		yield return new WaitForSeconds(0.3f);
-		// The global slow-motion affects the whole game until SetDefalutTime resets it.
+		// The global slow-motion affects the whole game until SetDefaultTime resets it.
 		Time.timeScale = 0.3f;
 		GameManager.Instance.Blasteffect.transform.position = gameObject.transform.position + new Vector3(0f, 1.1f, 0);
 		GameManager.Instance.Blasteffect.SetActive(false);

@@ -77,7 +77,7 @@ public class Gamecontrol : MonoBehaviour
     private float Lastxpos;
     private bool Onlyonce;
     public bool Reachedboundarieds;
-    private int Rotatinvalue = 2;
+    private int Rotationvalue = 2;
     private Vector3 carbodyeuler;
     private RaycastHit hit;
     private Vector3 Forcedir;
@@ -86,8 +86,8 @@ public class Gamecontrol : MonoBehaviour
     private bool IsInAir;
     public GameObject PlayerHealthObj;
     public PlayerTurretController PlayerTurretControllerRef;
-    private int value;
-    private int count;
+    private int Overtakescore;
+    private int Overtakecount;
 
     /// <summary>
     /// Static fields outlive the scene, so held-button state is cleared here before any input
@@ -262,14 +262,14 @@ public class Gamecontrol : MonoBehaviour
 		pos = transform.position;
 		if (_camfollowobj.Camviewvalue == 2) {
 			pos.x += Steerinput * 0.1f;
-			Rotatinvalue = 5;
+			Rotationvalue = 5;
 		} else {
 			pos.x += Steerinput * 0.1f;
-			Rotatinvalue = 2;
+			Rotationvalue = 2;
 		}
 		carbodyeuler = Carbody.transform.eulerAngles;
 		// Body roll is Steerinput times -4 degrees, or times -10 in camera view 2.
-		carbodyeuler.z = Steerinput * -Rotatinvalue * 2f;
+		carbodyeuler.z = Steerinput * -Rotationvalue * 2f;
 		if (_camfollowobj.Camviewvalue != 3 && !IsInAir) {
 			if (speed > 5f) {
 				// At the lane edge the body and chassis are eased back upright instead of leaning
@@ -484,8 +484,8 @@ public class Gamecontrol : MonoBehaviour
 	{
 		if (col.transform.CompareTag("Scoretrigger")) {
 			col.gameObject.SetActive(false);
-			value = Random.Range(3, 10);
-			UIcontrol.Obj.ShowScoretext(value);
+			Overtakescore = Random.Range(3, 10);
+			UIcontrol.Obj.ShowScoretext(Overtakescore);
 			Boostercount += 10f;
 			Boostercount = Mathf.Clamp(Boostercount, 0f, 100f);
 			_UIcontrolobj.Boosterfillimg.fillAmount = Boostercount / 100f;
@@ -495,11 +495,11 @@ public class Gamecontrol : MonoBehaviour
 			if (Menupage.Missionmode && col.transform.name.Contains("Heavy") && _UIcontrolobj.Missiontype == 2) {
 				_UIcontrolobj.OvertakeHeavyvehilcecount++;
 			}
-			// count rises on every overtake; the voice plays on every tenth one with a value above 6.
-			if (value > 6 && count % 10 == 0) {
+			// Overtakecount rises on every overtake; the voice plays on every tenth one scoring above 6.
+			if (Overtakescore > 6 && Overtakecount % 10 == 0) {
 				PlayplayerSolovoicenow(5);
 			}
-			count++;
+			Overtakecount++;
 		}
 		if (col.transform.CompareTag("Coin")) {
 			col.transform.localScale = Vector3.zero;
@@ -689,11 +689,11 @@ public class Gamecontrol : MonoBehaviour
         IsCrashed = true;
         // The blast effect and forces run over about 5.4 seconds, while Makecrashfalse fires after
         // 2 seconds to show the resume flow.
-        StartCoroutine(foreceapply(0, Crashdirection));
+        StartCoroutine(Forceapply(0, Crashdirection));
         Invoke("Makecrashfalse", 2f);
     }
 
-    public IEnumerator foreceapply(float Direction,float Dirnew)
+    public IEnumerator Forceapply(float Direction,float Dirnew)
     {
         Debug.LogWarning("--------------- crash Vehicle index=" + GameManager.Instance.CarBlastIndex);
 
